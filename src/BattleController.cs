@@ -161,8 +161,7 @@ public class BattleController : Singleton<BattleController> {
 			}
 			
 			if (effect.impactEffectPrefab) {
-				// The heal impact effect is spawned on the current mob, not on the player.
-				Singleton<EffectsController>.Instance.PlayImpactEffect(currentMob, effect);
+				Singleton<EffectsController>.Instance.PlayImpactEffect(Singleton<LevelManager>.Instance.player, effect);
 			}
 		}
 		

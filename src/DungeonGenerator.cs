@@ -82,9 +82,7 @@ public class DungeonGenerator : Singleton<DungeonGenerator> {
 			foreach(WorldDefinition.SetPiece setPiece in choices) {
 				cumulative += Mathf.FloorToInt(10 * setPiece.weight);
 				
-				// Because of <=, a roll of 0 picks the first piece even when its weight rounds to
-				// 0.
-				if (random <= cumulative) {
+				if (random < cumulative) {
 					PlaceSetPiece(setPiece);
 					return;
 				}

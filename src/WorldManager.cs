@@ -93,10 +93,10 @@ public class WorldManager : Singleton<WorldManager> {
 			Score pointScore = new Score("point" + levelDefinition.LevelId(), "Point Score", true);
 			Score starScore = new Score("star" + levelDefinition.LevelId(), "Star Score", true);
 			levelDefinition.worldDefinition = GetWorldDefinition(world);
-			// The star score is added before the point score; any code that reads a level's scores
+			// The point score is added before the star score; any code that reads a level's scores
 			// by position depends on this order.
-			level.AddScore(starScore);
 			level.AddScore(pointScore);
+			level.AddScore(starScore);
 			world.AddInnerWorld(level);
 			// Add throws if two definitions produce the same LevelId.
 			levelDefinitionsDictionary.Add(level.ID, levelDefinition);

@@ -5,7 +5,6 @@ using FullInspector.Internal;
 using UnityEngine;
 using UnityEngine.Events;
 using Object = UnityEngine.Object;
-using AlriLin;
 
 namespace FullInspector.Generated {
     /// <summary>
