@@ -64,7 +64,13 @@ public class LevelManager : Singleton<LevelManager> {
 		table[forState].Add(stateDelegate);
 	}
 
+	/// <summary>
+	/// The end of the game is final: later states are ignored.
+	/// </summary>
 	public void SetState(State newState) {
+		if (state == State.EndGame) {
+			return;
+		}
 		state = newState;
 		pendingDelegates = new Queue<StateDelegate>(Delegates(stateDelegates, newState).Concat(Delegates(endStateDelegates, newState)));
 		InvokeNextStateChangeDelegate();

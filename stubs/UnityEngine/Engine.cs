@@ -206,14 +206,13 @@ namespace UnityEngine {
             if (obj.destroyed) {
                 return;
             }
-            GameObject go = obj as GameObject;
-            if (go == null && obj is Component component) {
+            if (obj is Component component) {
                 Release(component);
                 component.gameObject.components.Remove(component);
                 return;
             }
             obj.destroyed = true;
-            if (go == null) {
+            if (!(obj is GameObject go)) {
                 return;
             }
             go.transform.parent?.children.Remove(go.transform);
