@@ -192,7 +192,7 @@ public class LevelManager : Singleton<LevelManager> {
 		} else if (won) {
 			int threeStarScore = levelDefinition.ThreeStarScore();
 			stars = levelScore >= threeStarScore ? 3 : levelScore >= threeStarScore * 2 / 3 ? 2 : 1;
-			level.Scores.ElementAt(0).Value.SetTempScore(levelScore, true);
+			level.Scores["point" + level.ID].SetTempScore(levelScore, true);
 			level.SetStars(stars);
 		}
 		level.End(won);
