@@ -45,8 +45,9 @@ static class Program {
 
 	static bool LevelSelect() {
 		TopBar bar = TopBar.Instance;
-		Say("\nCoins {0}   Lives {1}   Stars {2}{3}", bar.coinText.text, bar.livesText.text, bar.starsText.text,
-			bar.buyLivesButton.activeSelf ? "   next life in " + bar.lifeRegenTimeText.text : "");
+		Say("\nCoins {0}   Lives {1}   Stars {2}{3}   Unlock-all-words items {4}", bar.coinText.text, bar.livesText.text, bar.starsText.text,
+			bar.buyLivesButton.activeSelf ? "   next life in " + bar.lifeRegenTimeText.text : "",
+			GameObject.FindObjectOfType<VirtualGoodText>().GetComponent<UnityEngine.UI.Text>().text);
 		WorldManager worlds = WorldManager.Instance;
 		for (int i = 0; i < worlds.WorldCount(); i++) {
 			Say(string.Join("   ", worlds.GetWorld(i).InnerWorldsMap.Values.Cast<Level>().Select(l =>
