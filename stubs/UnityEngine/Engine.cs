@@ -66,9 +66,7 @@ namespace UnityEngine {
         }
 
         public static void Run(float seconds) {
-            for (float t = 0; t < seconds; t += frameTime) {
-                Step();
-            }
+            RunUntil(() => false, seconds);
         }
 
         /// <summary>Steps frames until done() holds or maxSeconds of frames have run.</summary>
