@@ -54,7 +54,10 @@ static class Program {
 				l.ID + (l.GetLevelDefinition().CanStart() ? " " + new string('*', l.StarCount()) : " (closed)"))));
 		}
 		Say("endless (best {0})", Math.Max(0, worlds.endlessScore.Record));
+		// The engine keeps running frames while the player reads the level list.
+		System.Diagnostics.Stopwatch waited = System.Diagnostics.Stopwatch.StartNew();
 		string input = Ask("Level to play, endless, offer <coins>, lives or quit: ");
+		Frames(() => false, (float)waited.Elapsed.TotalSeconds);
 		int coins;
 		if (input == "quit") {
 			return false;
