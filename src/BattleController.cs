@@ -127,9 +127,8 @@ public class BattleController : Singleton<BattleController> {
 			if (damageDone >= 6000) {
 				Singleton<AchievementManager>.Instance.Set("YOUR_ACHIEVEMENT_ID_4", 1);
 			}
-			// The 7000 tier sets the same ID as the 6000 tier.
 			if (damageDone >= 7000) {
-				Singleton<AchievementManager>.Instance.Set("YOUR_ACHIEVEMENT_ID_4", 1);
+				Singleton<AchievementManager>.Instance.Set("YOUR_ACHIEVEMENT_ID_5", 1);
 			}
 
 			Singleton<ObjectiveManager>.Instance.DamageDone(damageDone);

@@ -74,9 +74,9 @@ public class DungeonManager : Singleton<DungeonManager>
 
         if (mobs.Count > 0)
         {
-            // Offsets are relative to this transform, so subtracting the last mob's local z shifts
-            // the new spawn from it.
-            xOffsetAmount -= mobs[mobs.Count - 1].transform.localPosition.z;
+            // SpawnMob lays the offset along x from this transform, so the new spawn follows the
+            // last mob by the spacing.
+            xOffsetAmount += mobs[mobs.Count - 1].transform.position.x - transform.position.x;
         }
 
         Mob mob = SpawnMob(mobDatablock, xOffsetAmount);

@@ -18,7 +18,10 @@ public class SaveManager : BaseBehavior {
 	}
 
 	public void Save(){
-		FileStream stream = new FileStream(Application.persistentDataPath + "\\wd_save.bin",FileMode.Create);
+		// Writes a temporary file and copies it over the save only once every entry is written, so
+		// a save that throws leaves the previous one whole.
+		string path = Application.persistentDataPath + "\\wd_save.bin";
+		using FileStream stream = new FileStream(path + ".tmp",FileMode.Create);
 		BinaryWriter writer = new BinaryWriter(stream);
 		// Each entry is cast to ISaveable and throws InvalidCastException if it does not implement
 		// that interface.
@@ -26,11 +29,13 @@ public class SaveManager : BaseBehavior {
 			saveable.Save(writer);
 		}
 		stream.Close();
+		File.Copy(path + ".tmp", path, true);
+		File.Delete(path + ".tmp");
 	}
 
 	public void Load() {
 		// FileMode.Open throws when no save file exists yet.
-		FileStream stream = new FileStream(Application.persistentDataPath + "\\wd_save.bin",FileMode.Open);
+		using FileStream stream = new FileStream(Application.persistentDataPath + "\\wd_save.bin",FileMode.Open);
 		BinaryReader reader = new BinaryReader(stream);
 		foreach(ISaveable saveable in saveManagers) {
 			saveable.Load(reader);
