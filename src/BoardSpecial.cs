@@ -19,8 +19,6 @@ public class BoardSpecial : MonoBehaviour
         // Explosions are spaced one second apart, the first at 0.5s: three tiles fire at 0.5, 1.5
         // and 2.5 seconds.
         foreach (var tile in tiles) {
-            // Copies the loop variable so each delayed callback keeps its own tile.
-            var tileCopy = tile;
             Singleton<TimerManager>.Instance.AddEvent(t, () => {
                 Singleton<EffectsController>.Instance.PlayFx(
                     Singleton<LevelManager>.Instance.player, Singleton<LevelManager>.Instance.player, bombExplosion,
@@ -28,8 +26,8 @@ public class BoardSpecial : MonoBehaviour
                     () => {
                         // Damage, removal and board refill happen only once the explosion effect
                         // reaches the player.
-                        DamagePlayer(bombExplosion, tileCopy.tileBomb.damage);
-                        board.RemoveTile(tileCopy, BoardManager.RemoveEffect.None);
+                        DamagePlayer(bombExplosion, tile.tileBomb.damage);
+                        board.RemoveTile(tile, BoardManager.RemoveEffect.None);
                         board.ShiftAndReplenish();
                     });
             });

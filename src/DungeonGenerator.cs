@@ -90,11 +90,10 @@ public class DungeonGenerator : Singleton<DungeonGenerator> {
 	}
 	
 	void PlaceSetPiece(WorldDefinition.SetPiece setPiece) {
-		GameObject go = setPiece.prefab;
-		Transform t = PoolManager.Pools["Walls"].Spawn(go.transform);
+		Transform t = PoolManager.Pools["Walls"].Spawn(setPiece.prefab.transform);
 		
 		t.SetParent(transform);
-		t.transform.rotation = Quaternion.identity;
+		t.rotation = Quaternion.identity;
 		
 		t.position = new Vector3(transform.position.x + currentLength, transform.position.y, transform.position.z); 
 		

@@ -79,7 +79,7 @@ public class DungeonManager : Singleton<DungeonManager>
             xOffsetAmount += mobs[mobs.Count - 1].transform.position.x - transform.position.x;
         }
 
-        Mob mob = SpawnMob(mobDatablock, xOffsetAmount);
+        SpawnMob(mobDatablock, xOffsetAmount);
     }
 
     public void GenerateMobs()

@@ -84,7 +84,7 @@ public class EffectsController : Singleton<EffectsController> {
 		if (effect.effectPrefab) {
 			// The spawned effect is not tracked here, so the pool or the prefab must handle its
 			// own despawn.
-			Transform effectT = PoolManager.Pools["Effects"].Spawn(effect.effectPrefab, mountPoint.transform.position, mountPoint.transform.rotation);
+			PoolManager.Pools["Effects"].Spawn(effect.effectPrefab, mountPoint.transform.position, mountPoint.transform.rotation);
 		}
 		
 		yield return new WaitForSeconds(effect.additionalImpactDelay);

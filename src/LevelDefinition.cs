@@ -30,8 +30,7 @@ public class LevelDefinition : BaseScriptableObject
         // Returns the text after the last underscore, e.g. "World_12" gives "12"; with no
         // underscore it returns the whole name.
         int index = name.LastIndexOf('_');
-        string num = name.Substring(index + 1);
-        return num;
+        return name.Substring(index + 1);
     }
 
     public int TotalMobHealth()

@@ -260,8 +260,7 @@ public class Player : BaseCharacter, ISaveable {
 	public void OnIdle() {
 		if (onIdle != null) {
 			//Wait a small period of time before progressing
-			System.Action old = onIdle;
-			Singleton<TimerManager>.Instance.AddEvent(0.3f, old);
+			Singleton<TimerManager>.Instance.AddEvent(0.3f, onIdle);
 			onIdle = null;
 		}
 	}

@@ -31,8 +31,7 @@ public class TopBar : Singleton<TopBar>
 			return;
 		}
 
-		var s = Soomla.Levelup.SoomlaLevelUp.InitialWorld.SumAllInnerWorldsRecords (WorldManager.StarScoreIndex);
-		starsText.text = s.ToString ("N0");
+		starsText.text = Soomla.Levelup.SoomlaLevelUp.InitialWorld.SumAllInnerWorldsRecords (WorldManager.StarScoreIndex).ToString ("N0");
 	}
 
 	internal void OnCoinsChanged (int balance, int amount)
