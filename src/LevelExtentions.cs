@@ -7,9 +7,9 @@ public static class LevelExtentions {
 		{ return WorldManager.Instance.GetLevelDefinition(level); }
 
 	public static int StarCount(this Level level) {
-		// Score at position 1 holds stars and position 0 the level score. A record of -1 means
-		// none yet and reads as 0.
-		int stars = (int) ((World) level).Scores.ElementAt(1).Value.Record;
+		// Score at StarScoreIndex (1) holds stars and position 0 the level score. A record of -1
+		// means none yet and reads as 0.
+		int stars = (int) level.Scores.ElementAt(WorldManager.StarScoreIndex).Value.Record;
 
 		if(stars == -1) stars = 0;
 
@@ -21,6 +21,6 @@ public static class LevelExtentions {
 	}
 
 	public static void SetStars(this Level level, int stars) {
-		level.Scores.ElementAt(1).Value.SetTempScore(stars,true);
+		level.Scores.ElementAt(WorldManager.StarScoreIndex).Value.SetTempScore(stars,true);
 	}
 }

@@ -31,27 +31,23 @@ public class SoomlaAssets : IStoreAssets  {
 	public const string ITEM_LONGESTWORD_ITEM_ID = "item_longestword";
 	public const string ITEM_LONGESTWORD_PRODUCT_ID = "item_longestword";
 	
-	/// <summary>
-	/// The item id strings here and below repeat the constants above. Packs and the category refer
-	/// to goods by those constants, so both must stay equal.
-	/// </summary>
 	public static VirtualCurrency CURRENCY_COINS = new VirtualCurrency(
 		"Coin",											// name
 		"",												// description
-		"currency_coins"								// item id
+		CURRENCY_COINS_ITEM_ID							// item id
 		);
 	public static VirtualCurrency CURRENCY_LIFE = new VirtualCurrency(
 		"Life",											// name
 		"",												// description
-		"currency_life"									// item id
+		CURRENCY_LIFE_ITEM_ID							// item id
 		);
 	
 	public static VirtualCurrencyPack CURRENCYPACK_LIFE_SMALL = new VirtualCurrencyPack(
 		"Small Life Pack",								// name
 		"Currency Pack Description",					// description
-		"currencypack_life_small",						// item id
+		CURRENCYPACK_LIFE_SMALL_ITEM_ID,				// item id
 		5,												// number of currencies in the pack
-		"currency_life",								// the currency associated with this pack
+		CURRENCY_LIFE_ITEM_ID,							// the currency associated with this pack
 		new PurchaseWithMarket(CURRENCYPACK_LIFE_SMALL_PRODUCT_ID, 0.99));
 
 	/// <summary>
@@ -60,17 +56,17 @@ public class SoomlaAssets : IStoreAssets  {
 	public static VirtualCurrencyPack CURRENCYPACK_LIFE_LARGE = new VirtualCurrencyPack(
 		"Large Life Pack",								// name
 		"Currency Pack Description",					// description
-		"currencypack_life_large",						// item id
+		CURRENCYPACK_LIFE_LARGE_ITEM_ID,				// item id
 		25,												// number of currencies in the pack
-		"currency_life",								// the currency associated with this pack
+		CURRENCY_LIFE_ITEM_ID,							// the currency associated with this pack
 		new PurchaseWithMarket(CURRENCYPACK_LIFE_LARGE_PRODUCT_ID, 2.99));
 
 	public static VirtualCurrencyPack CURRENCYPACK_COINS_SMALL = new VirtualCurrencyPack(
 		"Small Coin Bundle",								// name
 		"Currency Pack Description",					// description
-		"currencypack_coins_small",						// item id
+		CURRENCYPACK_COINS_SMALL_ITEM_ID,				// item id
 		50,												// number of currencies in the pack
-		"currency_coins",								// the currency associated with this pack
+		CURRENCY_COINS_ITEM_ID,							// the currency associated with this pack
 		new PurchaseWithMarket(CURRENCYPACK_COINS_SMALL_PRODUCT_ID, 0.99));
 	
 	/// <summary>
@@ -79,9 +75,9 @@ public class SoomlaAssets : IStoreAssets  {
 	public static VirtualCurrencyPack CURRENCYPACK_COINS_LARGE = new VirtualCurrencyPack(
 		"Large Coin Bundle",								// name
 		"Currency Pack Description",					// description
-		"currencypack_coins_large",						// item id
+		CURRENCYPACK_COINS_LARGE_ITEM_ID,				// item id
 		200,												// number of currencies in the pack
-		"currency_coins",								// the currency associated with this pack
+		CURRENCY_COINS_ITEM_ID,							// the currency associated with this pack
 		new PurchaseWithMarket(CURRENCYPACK_COINS_LARGE_PRODUCT_ID, 1.99));
 	
 	/// <summary>
@@ -90,7 +86,7 @@ public class SoomlaAssets : IStoreAssets  {
 	public static VirtualGood ITEM_UNLOCK_WORDS = new LifetimeVG(
 		"Unlock All Words",								// name
 		"Virtual Good Description",						// description
-		"item_unlock_words",							// item id
+		ITEM_UNLOCK_WORDS_ITEM_ID,						// item id
 		new PurchaseWithMarket(ITEM_UNLOCK_WORDS_PRODUCT_ID, 2.99));
 	
 	
@@ -103,7 +99,7 @@ public class SoomlaAssets : IStoreAssets  {
 		5,												// Amount of goods in pack
 		"Pack of 5 Wild Tiles",								// name
 		"Virtual Good Description",						// description
-		"item_wildtile_pack",							// item id
+		ITEM_WILDTILE_PACK_ITEM_ID,						// item id
 		new PurchaseWithMarket(ITEM_WILDTILE_PACK_PRODUCT_ID, 0.99));
 
 
@@ -112,7 +108,7 @@ public class SoomlaAssets : IStoreAssets  {
 		5,												// Amount of goods in pack
 		"5 Longest Word Specials",								// name
 		"Virtual Good Description",						// description
-		"item_longestword_pack",							// item id
+		ITEM_LONGESTWORD_PACK_ITEM_ID,						// item id
 		new PurchaseWithMarket(ITEM_LONGESTWORD_PACK_PRODUCT_ID, 0.99));
 	
 	/// <summary>
@@ -121,13 +117,13 @@ public class SoomlaAssets : IStoreAssets  {
 	public static VirtualGood ITEM_WILDTILE = new SingleUseVG(
 		"Wild Tile",									// name
 		"Virtual Good Description",						// description
-		"item_wildtile",								// item id
+		ITEM_WILDTILE_ITEM_ID,							// item id
 		new PurchaseWithMarket(ITEM_WILDTILE_PRODUCT_ID, 0.99));
 
 	public static VirtualGood ITEM_LONGESTWORD = new SingleUseVG(
 		"Longest Word",									// name
 		"Virtual Good Description",						// description
-		"item_longestword",								// item id
+		ITEM_LONGESTWORD_ITEM_ID,						// item id
 		new PurchaseWithMarket(ITEM_LONGESTWORD_PRODUCT_ID, 0.99));
 	
 	/// <summary>

@@ -36,7 +36,7 @@ public class SpecialWordDefinition {
     /// </summary>
     public bool IsUnlocked() {
         return word.Length < 5 || PlayerPrefs.GetInt("WordUnlocked_" + word, 0) == 1 ||
-               Soomla.Store.StoreInventory.GetItemBalance("item_unlock_words") > 0;
+               Soomla.Store.StoreInventory.GetItemBalance(SoomlaAssets.ITEM_UNLOCK_WORDS_ITEM_ID) > 0;
     }
 
     public void Unlock() {
