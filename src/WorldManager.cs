@@ -45,13 +45,13 @@ public class WorldManager : Singleton<WorldManager> {
 
 	void SetupWorld() {
 		mainWorld = new World("main_world", null, null, null, null);
-		// This is set before the loop because AddWordLevels finds each new world through
+		// This is set before the loop because AddWorldLevels finds each new world through
 		// SoomlaLevelUp.GetWorld, before Initialize runs.
 		SoomlaLevelUp.InitialWorld = mainWorld;
 		World previousWorld = null;
 		foreach(var worldDefinition in worldDefinitions) {
 			World world = AddWorld("world_" + worldDefinition.name);
-			AddWordLevels(worldDefinition, previousWorld);
+			AddWorldLevels(worldDefinition, previousWorld);
 
 			previousWorld = world;
 		}
@@ -62,7 +62,7 @@ public class WorldManager : Singleton<WorldManager> {
 		Soomla.Store.SoomlaStore.Initialize(new SoomlaAssets());
 	}
 
-	void AddWordLevels(WorldDefinition worldDefinition, World previousWorld) {
+	void AddWorldLevels(WorldDefinition worldDefinition, World previousWorld) {
 		
 		//Create a list of all levels that belong to this world.
 		var levelDefinitionsCopy = levelDefinitions.Where(l=>l.name.StartsWith(worldDefinition.name + "_")).ToList();
@@ -141,11 +141,11 @@ public class WorldManager : Singleton<WorldManager> {
 		}
 	}
 
-	static void AddGateToLevel(World world, int levelId, Level previousLevel, Level currentLevel) {
+	static void AddGateToLevel(World world, int levelIndex, Level previousLevel, Level currentLevel) {
 		
-		Gate prevLevelWorldGate = new WorldCompletionGate("prevLevelCompletionGate_"+ world.ID + "_level_" + levelId, 
+		Gate prevLevelWorldGate = new WorldCompletionGate("prevLevelCompletionGate_"+ world.ID + "_level_" + levelIndex, 
 			previousLevel.ID);
-		var levelGateList = new GatesListAND("gate_" + world.ID + "_level_" + levelId, new List<Gate>() {prevLevelWorldGate});
+		var levelGateList = new GatesListAND("gate_" + world.ID + "_level_" + levelIndex, new List<Gate>() {prevLevelWorldGate});
 		currentLevel.Gate = levelGateList;
 	}
 
@@ -188,8 +188,7 @@ public class WorldManager : Singleton<WorldManager> {
 	{
 		int curLevelIndex = this.currentLevel.globalIndex;
 
-		Level nextLevel = this.levels.FirstOrDefault(l => l.globalIndex == curLevelIndex + 1);
-		return nextLevel;
+		return this.levels.FirstOrDefault(l => l.globalIndex == curLevelIndex + 1);
 	}
 	
 	internal bool HasNextLevel()
