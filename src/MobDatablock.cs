@@ -6,14 +6,14 @@ public class MobDatablock : Datablock
 {
     public GameObject renderPrefab;
     public int damage;
+    /// <summary>
+    /// Health is summed into the level's three-star score target.
+    /// </summary>
     public int health;
     public BaseAI AI;
     public string description;
     public SkillEffectDatablock attackEffect;
     public Color indicatorColor;
     public AudioClip skillSound;
-    /// <summary>
-    /// Health is summed into the level's three-star score target.
-    /// </summary>
     public float engageOffset;
 }
